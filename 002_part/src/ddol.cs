@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ddol : MonoBehaviour {
+
+	void Start () 
+	{
+		DontDestroyOnLoad (gameObject);
+	}
+}

@@ -1,0 +1,27 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+public class dragClickFix : MonoBehaviour, IBeginDragHandler, IEndDragHandler {
+
+	private float startTime; 
+	private Vector2 startPosition;
+
+	public void OnBeginDrag(PointerEventData data){
+		startTime = Time.time;
+		startPosition = data.position;
+	}
+		
+	public void OnEndDrag(PointerEventData data){
+		Vector2 endPosition = data.position;
+		float distance = Vector2.Distance (startPosition, endPosition);
+		// A drag shorter than 0.2 s and under 50 px counts as a click, because the drag consumed
+		// the button's own click. The target object under the pointer at release must exist.
+		if (Time.time-startTime<0.2f && distance<50) {
+			Button button = data.pointerCurrentRaycast.gameObject.GetComponent<Button> (); 
+			if ((bool)button) {
+				button.onClick.Invoke ();
+			}
+		}
+	}
+}
