@@ -76,6 +76,24 @@ public class availableCheck : MonoBehaviour {
 
 	}
 	
+	/// <summary>
+	/// The pick button: an owned item becomes the jumper's outfit (saved) and only its button of
+	/// its kind is outlined. A suit package above 30 that is not owned is marked for the purchase.
+	/// </summary>
+	public void pick () {
+		int[] owned = type == 1 ? starter.kombi : type == 2 ? starter.kaski : starter.narty;
+		if (owned [index - 1] == 1) {
+			PlayerPrefs.SetInt (type == 1 ? "playerKomb" : type == 2 ? "playerKask" : "playerNarty", index);
+			foreach (availableCheck other in transform.parent.GetComponentsInChildren<availableCheck> ()) {
+				if (other.type == type) {
+					other.GetComponent<Outline> ().enabled = other == this;
+				}
+			}
+		} else if (index > 30) {
+			ads._this.currentlyPickedSuit = index;
+		}
+	}
+
 	void OnDisable () {
 		// The outline that marks a pick is cleared on disable, so no leftover pick is shown after
 		// reopening.

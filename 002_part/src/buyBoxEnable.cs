@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using System.Collections.Generic;
 
 public class buyBoxEnable : MonoBehaviour {
 	public static buyBoxEnable _this;
@@ -34,5 +35,33 @@ public class buyBoxEnable : MonoBehaviour {
 			drawed.GetComponent<Image> ().sprite = iconSprites [bought];
 			drawed.SetActive (true);
 		}
+	}
+
+	/// <summary>
+	/// The box's OK: for 5000 credits, a random item 3 to 30 not owned yet, of any kind (1 suits, 2
+	/// helmets, 3 skis). Without the credits, or with nothing left to draw, nothing is spent.
+	/// </summary>
+	public void draw () {
+		int[][] lists = { starter.kombi, starter.kaski, starter.narty };
+		List<int> free = new List<int> ();
+		for (int t = 0; t < 3; t++) {
+			for (int i = 3; i <= 30; i++) {
+				if (lists [t] [i - 1] == 0) {
+					free.Add (t * 100 + i);
+				}
+			}
+		}
+		if (free.Count == 0 || Helpers.loadCash () < 5000) {
+			info.text = free.Count == 0 ? "You have all the equipment already." : "You need 5000 credits to get new equipment.";
+			boughtSuccess (0);
+			return;
+		}
+		int drawn = free [Random.Range (0, free.Count)];
+		Helpers.saveCash (-5000);
+		lists [drawn / 100] [drawn % 100 - 1] = 1;
+		starter.saveKombi ();
+		starter.saveKaski ();
+		starter.saveNarty ();
+		boughtSuccess (drawn % 100, drawn / 100 + 1);
 	}
 }

@@ -34,6 +34,13 @@ public class buyInfoEnable : MonoBehaviour {
 		transform.FindChild("Image/BackButton").gameObject.SetActive(false);
 	}
 
+	/// <summary>
+	/// The box's OK: asks billing for the picked suit's package.
+	/// </summary>
+	public void buy () {
+		Prime31.GoogleIAB.purchaseProduct ("kombinezon2015_" + ads._this.currentlyPickedSuit);
+	}
+
 	void OnDisable () {
 		// Shows the preview again that was hidden on enable.
 		activeBox.SetActive (true);
