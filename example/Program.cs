@@ -23,9 +23,9 @@ public static class Play
 	/// <summary>
 	/// One jump: a touch starts the run-in, a two-finger tap takes off when the jumper is lead units
 	/// before the edge, swipes hold the posture, and a two-finger touch lands when the skis are near
-	/// the slope (unless land is false). Returns the points shown.
+	/// the slope, landAt units above it (never when landAt is 0). Returns the points shown.
 	/// </summary>
-	public static string Jump(float lead = 0f, bool land = true)
+	public static string Jump(float lead = 0f, float landAt = 4f, Action eachFrame = null)
 	{
 		player pl = GameObject.Find("Ski Jumper").GetComponent<player>();
 		Transform edge = GameObject.Find("Jump Point").transform, skis = GameObject.Find("Skis End").transform;
@@ -36,15 +36,17 @@ public static class Play
 		{
 			if (pl.transform.position.x >= edge.position.x - lead - 0.6f) Touch(TouchPhase.Began, TouchPhase.Began);
 			Engine.Frame();
+			eachFrame?.Invoke();
 		}
 		float jumped = Time.time;
 		for (int f = 0; !pl.playerLanded && f < 3000; f++)
 		{
-			if (land && Time.time - jumped > 1.6f && Physics.Raycast(skis.position, Vector3.down, out RaycastHit hit, 1000f) && hit.distance < 4f)
+			if (Time.time - jumped > 1.6f && Physics.Raycast(skis.position, Vector3.down, out RaycastHit hit, 1000f) && hit.distance < landAt)
 				Touch(TouchPhase.Stationary, TouchPhase.Stationary);
 			else if (Time.time - jumped > 0.5f)
 				Input.touches = new[] { new Touch(TouchPhase.Moved, Finger(0), new Vector2(0, (312f - pl.transform.rotation.eulerAngles.z) * 0.3f)) };
 			Engine.Frame();
+			eachFrame?.Invoke();
 		}
 		Engine.Run(2.5f);
 		return Text("pointsText");
