@@ -85,6 +85,7 @@ public static class Scenes
 
 		// The editor: one row a jumper and a team.
 		GameObject editor = Make("Editor", active: false);
+		Button("EditorButton", menu.transform, () => editor.SetActive(true));
 		for (int i = 0; i < 100; i++)
 		{
 			var row = Add<names>("Name" + i, editor.transform, false);
@@ -100,6 +101,7 @@ public static class Scenes
 		Button("OK", image, suits.buy);
 		foreach (string b in new[] { "Cancel", "BackButton" }) Make(b, image);
 		GameObject shop = Make("Shop", active: false);
+		Button("ShopButton", menu.transform, () => shop.SetActive(true));
 		Add<Image>("PlayerVisKomb", shop.transform);
 		for (int type = 1; type <= 3; type++)
 			for (int i = 1; i <= 80; i++)
@@ -115,6 +117,7 @@ public static class Scenes
 				item.gameObject.SetActive(true);
 			}
 		var box = Add<buyBoxEnable>("BuyBox", active: false);
+		Button("BuyBoxButton", menu.transform, () => box.gameObject.SetActive(true));
 		box.iconSprites = Enumerable.Range(0, 31).Select(i => new Sprite()).ToArray();
 		box.okBtn.AddComponent<Button>().onClick.AddListener(box.draw);
 	}
