@@ -20,6 +20,8 @@ public abstract class GameTest
 		gpg.firstTime = true; gpg.scoreFromLeadLoaded = false; gpg.onlinePoints = 0;
 		results.buildLists(); results.round = results.playerNumber = 0;
 		results.isWC = results.isCup = results.bTeamCon = results.recordJump = false;
+		player.tempWindX = player.tempWindY = player.npcWind = 0f;
+		player.windVSpeed = Vector3.zero;
 		player.tutorial = false; player.touchSense = 100f; starter.extraDiff = false;
 		Helpers.playerLevel = 1; game_ui_stuff.startRes = Vector2.zero; Localization.firstStart = true;
 		materialChanger.isSummer = false; Screen.width = 1280; Screen.height = 720;

@@ -36,7 +36,8 @@ public class MultiAndMenuTests : GameTest
 		Engine.Frame();
 		Assert.Equal(0, results.round);
 		Assert.False(Jumper.playerJumped);
-		Play.Press("PauseBtn");
+		Input.PressKey("escape");
+		Engine.Frame();
 		Assert.Equal(0f, Time.timeScale);
 		Assert.True(player.bPaused);
 		Results.GetComponent<game_ui_stuff>().pauseGame(false);

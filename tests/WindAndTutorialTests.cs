@@ -10,13 +10,15 @@ public class WindAndTutorialTests : GameTest
 		Hill();
 		Engine.Run(0.5f);
 		Vector3 first = player.windVSpeed;
-		Assert.NotEqual(Vector3.zero, first);
+		float windX = player.tempWindX;
+		Assert.NotEqual(0f, windX);
+		Assert.InRange(player.npcWind, 0.95f, 1.02f);
 		Assert.Equal(Jumper.windSpeed.ToString("F2") + "m/s", Text("WindSpeed"));
 		Assert.InRange(Jumper.AngleV2(first.x, first.y) + GameObject.Find("Arrow").transform.rotation.eulerAngles.z - 360f, -3f, 3f);
 		Play.Jump();
 		Play.Press("NextButton");
 		Engine.Frame();
-		Assert.NotEqual(first, player.windVSpeed);
+		Assert.NotEqual(windX, player.tempWindX);
 	}
 
 	[Fact]
