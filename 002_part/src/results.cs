@@ -18,7 +18,7 @@ public class results : MonoBehaviour {
 		public int diff;
 		public bool player;
 		public float points, cupPoints, wcPoints, flyPoints;
-		// The last round jumped in this contest, -1 before the first.
+		// The last round jumped in this contest: -1 before the first, and again once cut.
 		public int round = -1;
 	}
 
@@ -179,6 +179,7 @@ public class results : MonoBehaviour {
 		jumper.points += points;
 		jumper.round = round;
 		placeText.text = (contestList.Count(c => c.points > jumper.points) + 1) + ".";
+		// The landing is shown for 2 s before the next jump or the box.
 		yield return new WaitForSeconds(2f);
 		if (nextHuman() != null) {
 			nextBox.SetActive(true);
