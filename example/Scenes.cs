@@ -63,7 +63,6 @@ public static class Scenes
 		var menu = Add<starter>("StartMenu");
 		var ui = menu.gameObject.AddComponent<game_ui_stuff>();
 		ui.senseSlide = Add<Slider>("Sensitivity", menu.transform);
-		ui.senseSlide.value = player.touchSense;
 		for (int level = 1; level <= 55; level++) { int l = level; Button("HillButton" + l, menu.transform, () => ui.lvlLoad(l)); }
 		for (int cup = 0; cup < starter.cupNames.Length; cup++) { int c = cup; Button("CupButton" + c, menu.transform, () => ui.cupStart(c)); }
 		Button("WCButton", menu.transform, ui.wcStart);
@@ -73,8 +72,9 @@ public static class Scenes
 		var g = Add<gpg>("gpg");
 		g.gplusBtn.SetActive(true);
 		Add<Text>("CreditsText").gameObject.AddComponent<cashText>();
-		Add<Text>("LevelText").gameObject.AddComponent<expText>().season = Add<Text>("Season");
-		GameObject.Find("LevelText").GetComponent<expText>().bar = Make("LevelBar").transform as RectTransform;
+		var levelText = Add<Text>("LevelText").gameObject.AddComponent<expText>();
+		levelText.season = Add<Text>("Season");
+		levelText.bar = Make("LevelBar").transform as RectTransform;
 		Add<Text>("JumpsMade").gameObject.AddComponent<jumpsMade>();
 		Add<Text>("JumpsMadeHill1").gameObject.AddComponent<jumpsMadeHill>().index = 1;
 		Add<Text>("OverK").gameObject.AddComponent<overK>();

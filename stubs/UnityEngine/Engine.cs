@@ -16,6 +16,7 @@ namespace UnityEngine
 		public static Action<int> SceneBuilder;
 		public static int frame;
 		internal static int pendingLevel = -1;
+		internal static bool building;
 		static float fixedTime;
 
 		/// <summary>Forgets every object and all engine state, as a new start of the program.</summary>
@@ -43,8 +44,6 @@ namespace UnityEngine
 			foreach (GameObject go in objects.Skip(first).ToArray())
 				if (go.activeInHierarchy) foreach (Component c in go.components.ToArray()) Wake(c);
 		}
-
-		internal static bool building;
 
 		internal static MethodInfo Method(Type type, string name)
 		{
