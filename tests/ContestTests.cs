@@ -59,6 +59,27 @@ public class ContestTests : GameTest
 	}
 
 	[Fact]
+	public void Restart_and_the_menu_start_anew_and_the_place_counts_those_who_have_jumped()
+	{
+		PlayerPrefs.SetInt("playerCPU20", 0);
+		results.buildLists();
+		Hill();
+		Play.Jump(40f);
+		Assert.Equal("21.", Text("placeText"));
+		Results.GetComponent<game_ui_stuff>().restart();
+		Engine.Run(0.1f);
+		Assert.Equal(("Jumper 60", 0), (Text("jumperText"), results.contestList.Count(c => c.round >= 0)));
+		Play.Jump(40f);
+		Results.GetComponent<game_ui_stuff>().main();
+		Engine.Frame();
+		Play.Press("HillButton1");
+		Assert.Equal(("Jumper 60", 0), (Text("jumperText"), results.contestList.Count(c => c.round >= 0)));
+		Play.Jump(40f);
+		Play.Press("NextButton");
+		Assert.Equal("Player", Text("jumperText"));
+	}
+
+	[Fact]
 	public void Each_final_box_pays_by_place()
 	{
 		Assert.Equal(1400, Pay<ContestFinalBox>(rs => rs.currentContestPlace = 79));
@@ -130,5 +151,12 @@ public class ContestTests : GameTest
 		Assert.Equal(718, results.contestList.Sum(c => c.wcPoints));
 		PlayUntil("ContestFinalBox", 40f);
 		Assert.Equal(2 * 718, results.contestList.Sum(c => c.wcPoints));
+		results.currentWCHill = results.wcHillsList.Count - 2;
+		Play.Press("NextHill");
+		PlayUntil("ContestFinalBox", 40f);
+		Results.GetComponent<game_ui_stuff>().main();
+		Engine.Run(0.1f);
+		Play.Press("LoadWCButton");
+		Assert.Equal((1, 0f), (Application.loadedLevel, results.contestList.Sum(c => c.wcPoints)));
 	}
 }

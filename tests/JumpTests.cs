@@ -13,6 +13,7 @@ public class JumpTests : GameTest
 		Assert.Equal(0, PrivateInt(Jumper, "landingType"));
 		Assert.Equal(shown >= Results.kPoint ? 50 : 30, Jumper.iexp.exp);
 		Assert.Contains("land", Find<Animator>("Ski Jumper Anim").triggers);
+		Assert.Contains("Fly", Find<Animator>("Ski Jumper Anim").triggers);
 		Assert.Equal(1, PlayerPrefs.GetInt("playerJumpsMade"));
 	}
 

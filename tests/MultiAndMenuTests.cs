@@ -12,6 +12,8 @@ public class MultiAndMenuTests : GameTest
 	public void A_multiplayer_game_plays_the_servers_hill_and_wind_to_the_online_place(bool rival, int place, int pay)
 	{
 		GameServer.Server.gameLength = 25f;
+		for (int level = 1; level <= 55; level++) PlayerPrefs.SetFloat("hillRecord" + level, 999f);
+		results.recordJump = true;
 		Menu();
 		Play.Press("MultiButton");
 		GameServer.Game game = GameServer.Server.current;
@@ -23,7 +25,7 @@ public class MultiAndMenuTests : GameTest
 		Engine.Run(12f);
 		Assert.Equal("Time ended", Text("MultiTime"));
 		Assert.Equal(place, Results.currentContestPlace);
-		Assert.Equal(pay + (results.recordJump ? 500 : 0), int.Parse(Text("cashTxt")));
+		Assert.Equal(pay, int.Parse(Text("cashTxt")));
 		Assert.Equal("Reach first 30", Text("Text (1)"));
 	}
 

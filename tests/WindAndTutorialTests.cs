@@ -56,6 +56,7 @@ public class WindAndTutorialTests : GameTest
 		Assert.Equal(1f, Time.timeScale);
 		Assert.True(texts.Overlaps(new[] { "Poor", "Good", "Perfect" }));
 		Assert.EndsWith(" m", Text("pointsText"));
+		Assert.Equal((0, 0f, false), (PlayerPrefs.GetInt("playerJumpsMade"), PlayerPrefs.GetFloat("hillRecord28"), results.recordJump));
 		Assert.Null(GameObject.Find("NextButton"));
 		Assert.Null(GameObject.Find("ContestFinalBox"));
 	}

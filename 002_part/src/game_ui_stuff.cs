@@ -85,6 +85,7 @@ public class game_ui_stuff : MonoBehaviour
 		
 		if(reset)
 			results.round = 0;
+		results.contestOn = !reset;
 			
 		if(ads._this)
 		{
@@ -162,6 +163,7 @@ public class game_ui_stuff : MonoBehaviour
 		Time.timeScale = 1;
 		results.playerNumber = 0;
 		results.round = 0;
+		results.contestOn = false;
 		
 		results.isWC = isWC;
 		results.isCup = isCup;

@@ -277,6 +277,7 @@ void Update(){
 					jumpTime = Time.time;
 					bFirstTouch = false;
 					anim.SetTrigger("jump");
+					StartCoroutine(lot());
 					jumperAS1.Stop();
 					// The jump sound only plays if the ski tips have not passed the edge yet.
 					if(skisEnd.position.x < jumpEnd.position.x){

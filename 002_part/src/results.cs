@@ -48,7 +48,8 @@ public class results : MonoBehaviour {
 	// Cup and world cup points for the first 30 places.
 	static int[] placePoints = { 100, 80, 60, 50, 45, 40, 36, 32, 29, 26, 24, 22, 20, 18, 16, 15, 14, 13, 12, 11, 10, 9, 8, 7, 6, 5, 4, 3, 2, 1 };
 	static int contestLevel = -1;
-	static bool contestOn = false;
+	// Cleared by every start anew (restart, menu starts), so that only the next jump goes on.
+	public static bool contestOn = false;
 
 	public int kPoint = 120;
 	public player pl;
@@ -153,6 +154,10 @@ public class results : MonoBehaviour {
 	/// The stats that every jump counts, the hill record and the jump's leaderboard score.
 	/// </summary>
 	void countJump (float points) {
+		pointsText.text = points.ToString("F1") + " m";
+		if (player.tutorial) {
+			return;
+		}
 		PlayerPrefs.SetInt("playerJumpsMade", PlayerPrefs.GetInt("playerJumpsMade", 0) + 1);
 		if (points >= kPoint) {
 			PlayerPrefs.SetInt("playerJumpsOverK", PlayerPrefs.GetInt("playerJumpsOverK", 0) + 1);
@@ -167,7 +172,6 @@ public class results : MonoBehaviour {
 		if (ads._this) {
 			ads._this.sendScoreToGoogle(points);
 		}
-		pointsText.text = points.ToString("F1") + " m";
 	}
 
 	public IEnumerator scores (bool show, float points, int landingType) {
@@ -178,7 +182,10 @@ public class results : MonoBehaviour {
 		contestant jumper = nextHuman();
 		jumper.points += points;
 		jumper.round = round;
-		placeText.text = (contestList.Count(c => c.points > jumper.points) + 1) + ".";
+		// The computer jumpers before him in the list have jumped by now: the place among those
+		// who have jumped in this round.
+		cpuJumps(jumper.index);
+		placeText.text = (contestList.Count(c => c.round == round && c.points > jumper.points) + 1) + ".";
 		// The landing is shown for 2 s before the next jump or the box.
 		yield return new WaitForSeconds(2f);
 		if (nextHuman() != null) {
@@ -188,10 +195,7 @@ public class results : MonoBehaviour {
 		// The last human of the round: the computer jumpers jump, then the cut. Rounds with no
 		// human left are jumped at once.
 		do {
-			foreach (contestant c in contestList.Where(x => !x.player && x.round == round - 1)) {
-				c.points += cpuJump(c);
-				c.round = round;
-			}
+			cpuJumps(80);
 			List<contestant> order = standing();
 			int cut = round == 0 ? playersOutQuali : round == 1 ? playersOutFirst : 0;
 			for (int i = 0; i < cut; i++) {
@@ -203,6 +207,16 @@ public class results : MonoBehaviour {
 			nextBox.SetActive(true);
 		} else {
 			endContest();
+		}
+	}
+
+	/// <summary>
+	/// The computer jumpers still in this round with an index below the one given jump.
+	/// </summary>
+	void cpuJumps (int below) {
+		foreach (contestant c in contestList.Where(x => !x.player && x.round == round - 1 && x.index < below)) {
+			c.points += cpuJump(c);
+			c.round = round;
 		}
 	}
 
@@ -235,7 +249,8 @@ public class results : MonoBehaviour {
 			}
 			contestList = contestList.OrderBy(c => c.wcPoints).ToList();
 			currentWCPlace = contestList.FindIndex(c => c.index == 79);
-			PlayerPrefs.SetInt("wcHill", currentWCHill + 1);
+			// After the last hill a continued world cup starts anew from its first.
+			PlayerPrefs.SetInt("wcHill", (currentWCHill + 1) % wcHillsList.Count);
 			PlayerPrefs.SetString("wcPoints", Helpers.ObjectToStr(contestList.OrderBy(c => c.index).Select(c => c.wcPoints).ToArray()));
 		}
 		contestFinalBox.SetActive(true);

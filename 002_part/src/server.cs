@@ -34,6 +34,7 @@ public class server : MonoBehaviour {
 		windY = game.windY;
 		multiLeftTime = game.timeLeft;
 		player.tutorial = false;
+		results.recordJump = false;
 		bMultiGame = true;
 		Application.LoadLevel(game.level);
 	}

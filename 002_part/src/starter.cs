@@ -1,5 +1,4 @@
 using UnityEngine;
-using System;
 using System.Security.Cryptography;
 using System.Text;
 
@@ -54,6 +53,11 @@ public class starter : MonoBehaviour {
 	/// Lower-case hex MD5 of the UTF-8 text.
 	/// </summary>
 	public static string Md5Sum(string text) {
-		return Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(text))).ToLowerInvariant();
+		byte[] hash = MD5.Create().ComputeHash(Encoding.UTF8.GetBytes(text));
+		string hex = "";
+		for (int i = 0; i < hash.Length; i++) {
+			hex += hash[i].ToString("x2");
+		}
+		return hex;
 	}
 }
