@@ -67,6 +67,8 @@ public static class Scenes
 		for (int cup = 0; cup < starter.cupNames.Length; cup++) { int c = cup; Button("CupButton" + c, menu.transform, () => ui.cupStart(c)); }
 		Button("WCButton", menu.transform, ui.wcStart);
 		Button("LoadWCButton", menu.transform, ui.loadWC);
+		Button("FlyButton", menu.transform, ui.flyStart);
+		Button("TWCButton", menu.transform, ui.twcStart);
 		Button("MultiButton", menu.transform, ui.multiStart);
 		Button("TutorialButton", menu.transform, ui.lvlTut);
 		var g = Add<gpg>("gpg");
@@ -164,8 +166,8 @@ public static class Scenes
 		Button("NextHill", rs.contestFinalBox.transform, rs.nextHill);
 		rs.cupFinalBox = Add<CupFinalBox>("CupFinalBox", rs.transform, false).gameObject;
 		rs.wcFinalBox = Add<WCFinalBox>("WCFinalBox", rs.transform, false).gameObject;
-		Add<FlyFinalBox>("FlyFinalBox", rs.transform, false);
-		Add<TeamFinalBox>("TeamFinalBox", rs.transform, false);
+		rs.flyFinalBox = Add<FlyFinalBox>("FlyFinalBox", rs.transform, false).gameObject;
+		rs.teamFinalBox = Add<TeamFinalBox>("TeamFinalBox", rs.transform, false).gameObject;
 
 		if (level == 28)
 		{

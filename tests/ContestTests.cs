@@ -87,7 +87,7 @@ public class ContestTests : GameTest
 		Assert.Equal(100, Pay<ContestFinalBox>(rs => rs.currentContestPlace = 30));
 		Assert.Equal(50, Pay<ContestFinalBox>(rs => rs.currentContestPlace = 29));
 		Assert.Equal(550, Pay<ContestFinalBox>(rs => { rs.currentContestPlace = 29; results.recordJump = true; }));
-		Assert.Equal(2300, Pay<ContestFinalBox>(rs => { rs.currentContestPlace = 19; results.bTeamCon = true; }));
+		Assert.Equal(2600, Pay<ContestFinalBox>(rs => { rs.currentContestPlace = 19; results.bTeamCon = true; }));
 		Assert.Equal(3050, Pay<ContestFinalBox>(rs => { rs.currentContestPlace = 1; server._this.bMultiGame = true; }));
 		Assert.Equal(50, Pay<ContestFinalBox>(rs => { rs.currentContestPlace = 31; server._this.bMultiGame = true; }));
 		Assert.Equal(4400, Pay<CupFinalBox>(rs => { rs.currentCupPlace = 79; results.contestList[79].cupPoints = 500; }));
@@ -158,5 +158,69 @@ public class ContestTests : GameTest
 		Engine.Run(0.1f);
 		Play.Press("LoadWCButton");
 		Assert.Equal((1, 0f), (Application.loadedLevel, results.contestList.Sum(c => c.wcPoints)));
+	}
+
+	[Fact]
+	public void A_ski_flying_series_runs_the_biggest_hills_to_the_fly_box()
+	{
+		Menu();
+		Play.Press("FlyButton");
+		var levels = new List<int>();
+		for (int hill = 0; !GameObject.Find("FlyFinalBox") && hill < 20; hill++)
+		{
+			levels.Add(Application.loadedLevel);
+			Assert.True(Results.kPoint >= 170);
+			PlayUntil("ContestFinalBox", 40f);
+			Play.Press("NextHill");
+		}
+		Assert.Equal(Enumerable.Range(44, 12), levels);
+		Assert.Equal(12 * 718, results.contestList.Sum(c => c.flyPoints));
+		Assert.Equal(results.contestList.OrderBy(c => c.flyPoints).Select(c => c.flyPoints), results.contestList.Select(c => c.flyPoints));
+		Assert.Equal(Results.currentFlyPlace, results.contestList.FindIndex(c => c.index == 79));
+		Assert.True(Results.currentFlyPlace < results.contestList.Count(c => c.flyPoints == 0));
+		Assert.Equal("150", Find<FlyFinalBox>("FlyFinalBox").cashTxt.text);
+		Results.GetComponent<game_ui_stuff>().lvlLoad(1);
+		Assert.False(results.isFly);
+	}
+
+	[Fact]
+	public void A_team_contest_jumps_the_players_team_of_four_cuts_whole_teams_and_pays_the_team_place()
+	{
+		for (int level = 1; level <= 55; level++) PlayerPrefs.SetFloat("hillRecord" + level, 999f);
+		Menu();
+		Play.Press("TWCButton");
+		List<string> jumpers = PlayUntil("ContestFinalBox");
+		Assert.Equal(1, Application.loadedLevel);
+		Assert.Equal(new[] { "Jumper 4", "Jumper 3", "Jumper 2", "Player" }, jumpers.Take(4));
+		Assert.Equal(12, jumpers.Count);
+		Assert.Equal(32, results.contestList.Count(c => c.round == 2));
+		Assert.All(results.contestList.GroupBy(c => c.index / 4), team => Assert.Single(team.Select(c => c.round).Distinct()));
+		var teamPoints = results.contestList.GroupBy(c => c.index / 4).ToDictionary(g => g.Key, g => g.Sum(c => c.points));
+		Assert.Equal(teamPoints.Values.Max(), teamPoints[19]);
+		Assert.Equal(19, Results.currentContestPlace);
+		Assert.Equal("2600", Text("cashTxt"));
+	}
+
+	[Fact]
+	public void A_team_world_cup_runs_its_hills_to_the_team_box_without_the_world_cups_save()
+	{
+		PlayerPrefs.SetInt("wcHill", 3);
+		Menu();
+		Play.Press("TWCButton");
+		var levels = new List<int>();
+		for (int hill = 0; !GameObject.Find("TeamFinalBox") && hill < 10; hill++)
+		{
+			levels.Add(Application.loadedLevel);
+			PlayUntil("ContestFinalBox", 40f);
+			Play.Press("NextHill");
+		}
+		Assert.Equal(new[] { 1, 12, 23, 34, 45 }, levels);
+		Assert.Equal(5 * 663, results.teamsList.Sum(t => t.totalPoints));
+		Assert.Equal((0, 19, 55f), (Results.currentTeamPlace, results.teamsList[0].index, results.teamsList[0].totalPoints));
+		Assert.True(results.teamsList[1].totalPoints > 55f);
+		Assert.Equal("200", Find<TeamFinalBox>("TeamFinalBox").cashTxt.text);
+		Assert.Equal((3, false), (PlayerPrefs.GetInt("wcHill"), PlayerPrefs.HasKey("wcPoints")));
+		Results.GetComponent<game_ui_stuff>().lvlLoad(1);
+		Assert.False(results.bTeamCon);
 	}
 }

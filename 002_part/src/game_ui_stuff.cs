@@ -156,6 +156,22 @@ public class game_ui_stuff : MonoBehaviour
 		Application.LoadLevel(results.cupHillsList[0].index);
 	}
 	
+	public void flyStart()
+	{
+		resetAll(false, false);
+		results.isFly = true;
+		
+		Application.LoadLevel(results.flyHillsList[0].index);
+	}
+	
+	public void twcStart()
+	{
+		resetAll(true, false);
+		results.bTeamCon = true;
+		
+		Application.LoadLevel(results.twcHillsList[0].index);
+	}
+	
 	public void resetAll(bool isWC, bool isCup, int cwch = 0, int cch = 0, int cfh = 0, int ctwch = 0)
 	{
 		player.tutorial = false;
@@ -167,6 +183,8 @@ public class game_ui_stuff : MonoBehaviour
 		
 		results.isWC = isWC;
 		results.isCup = isCup;
+		results.isFly = false;
+		results.bTeamCon = false;
 		results.currentWCHill = cwch;
 		results.currentCupHill = cch;
 		results.currentFlyHill = cfh;

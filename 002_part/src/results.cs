@@ -6,8 +6,9 @@ using System.Linq;
 using UnityEngine.UI;
 
 /// <summary>
-/// The contest, cup and world cup flow on "Jumping Canvas". Lists are sorted upward, so offline
-/// places count upward too: 79 (19 for teams) is first.
+/// The contest, cup, world cup, ski-flying series and team world cup flow on "Jumping Canvas".
+/// Lists are sorted upward, so offline places count upward too: 79 (19 for teams) is first. In a
+/// team contest team t is jumpers 4t to 4t+3, so team 19 holds the device's player.
 /// </summary>
 public class results : MonoBehaviour {
 
@@ -40,12 +41,17 @@ public class results : MonoBehaviour {
 	public static List<team> teamsList;
 	public static List<hill> wcHillsList = hills(1, 55);
 	public static List<hill> cupHillsList = new List<hill>();
+	// The flying hills are the biggest, K 170 and up; the team world cup has one hill in eleven.
+	public static List<hill> flyHillsList = hills(44, 12);
+	public static List<hill> twcHillsList = new[] { 1, 12, 23, 34, 45 }.Select(l => new hill(l)).ToList();
 	public static int playerNumber = 0, round = 0, cupType = 0;
 	public static int currentWCHill = 0, currentCupHill = 0, currentFlyHill = 0, currentTWCHill = 0;
-	public static bool isWC = false, isCup = false, bTeamCon = false, recordJump = false;
-	// Places below these are out after the qualification and after the first round.
-	public static int playersOutQuali = 30, playersOutFirst = 50;
-	// Cup and world cup points for the first 30 places.
+	public static bool isWC = false, isCup = false, isFly = false, bTeamCon = false, recordJump = false;
+	// Places below these are out after the qualification and after the first round; in a team
+	// contest they count teams.
+	public static int playersOutQuali { get { return bTeamCon ? 8 : 30; } }
+	public static int playersOutFirst { get { return bTeamCon ? 12 : 50; } }
+	// Cup, world cup, flying and team points for the first 30 places.
 	static int[] placePoints = { 100, 80, 60, 50, 45, 40, 36, 32, 29, 26, 24, 22, 20, 18, 16, 15, 14, 13, 12, 11, 10, 9, 8, 7, 6, 5, 4, 3, 2, 1 };
 	static int contestLevel = -1;
 	// Cleared by every start anew (restart, menu starts), so that only the next jump goes on.
@@ -55,7 +61,7 @@ public class results : MonoBehaviour {
 	public player pl;
 	public int currentContestPlace, currentCupPlace, currentFlyPlace, currentTeamPlace, currentWCPlace;
 	public Text pointsText, placeText, jumperText;
-	public GameObject nextBox, contestFinalBox, cupFinalBox, wcFinalBox;
+	public GameObject nextBox, contestFinalBox, cupFinalBox, wcFinalBox, flyFinalBox, teamFinalBox;
 
 	static results () {
 		buildLists();
@@ -119,7 +125,7 @@ public class results : MonoBehaviour {
 				newContest();
 			}
 			contestant c = nextHuman();
-			playerNumber = contestList.Where(x => x.player && x.round >= round - 1 && x.index < c.index).Count();
+			playerNumber = contestList.Where(x => human(x) && x.round >= round - 1 && x.index < c.index).Count();
 			jumperText.text = c.name;
 		}
 		pl.playerGo = true;
@@ -136,18 +142,38 @@ public class results : MonoBehaviour {
 			if (isWC && currentWCHill == 0) {
 				c.wcPoints = 0;
 			}
+			if (isFly && currentFlyHill == 0) {
+				c.flyPoints = 0;
+			}
 		}
+		if (bTeamCon && currentTWCHill == 0) {
+			teamsList.ForEach(t => t.totalPoints = 0);
+		}
+	}
+
+	/// <summary>
+	/// In a team contest a jumper is human when his team is; the device's player always is.
+	/// </summary>
+	static bool human (contestant c) {
+		return bTeamCon ? c.index == 79 || teamsList.Find(t => t.index == c.index / 4).player : c.player;
 	}
 
 	/// <summary>
 	/// The human jumper still in the contest who jumps next in this round, or null.
 	/// </summary>
 	static contestant nextHuman () {
-		return contestList.Where(c => c.player && c.round == round - 1).OrderBy(c => c.index).FirstOrDefault();
+		return contestList.Where(c => human(c) && c.round == round - 1).OrderBy(c => c.index).FirstOrDefault();
 	}
 
 	static List<contestant> standing () {
 		return contestList.OrderBy(c => c.round).ThenBy(c => c.points).ToList();
+	}
+
+	/// <summary>
+	/// The team indexes, upward: a team's points are its four jumpers' points.
+	/// </summary>
+	static List<int> teamStanding () {
+		return contestList.GroupBy(c => c.index / 4).OrderBy(g => g.Max(c => c.round)).ThenBy(g => g.Sum(c => c.points)).Select(g => g.Key).ToList();
 	}
 
 	/// <summary>
@@ -197,9 +223,14 @@ public class results : MonoBehaviour {
 		do {
 			cpuJumps(80);
 			List<contestant> order = standing();
+			List<int> teamOrder = teamStanding();
 			int cut = round == 0 ? playersOutQuali : round == 1 ? playersOutFirst : 0;
 			for (int i = 0; i < cut; i++) {
-				order[i].round = -1;
+				if (bTeamCon) {
+					contestList.Where(c => c.index / 4 == teamOrder[i]).ToList().ForEach(c => c.round = -1);
+				} else {
+					order[i].round = -1;
+				}
 			}
 			round++;
 		} while (round < 3 && nextHuman() == null);
@@ -214,7 +245,7 @@ public class results : MonoBehaviour {
 	/// The computer jumpers still in this round with an index below the one given jump.
 	/// </summary>
 	void cpuJumps (int below) {
-		foreach (contestant c in contestList.Where(x => !x.player && x.round == round - 1 && x.index < below)) {
+		foreach (contestant c in contestList.Where(x => !human(x) && x.round == round - 1 && x.index < below)) {
 			c.points += cpuJump(c);
 			c.round = round;
 		}
@@ -228,12 +259,19 @@ public class results : MonoBehaviour {
 	void endContest () {
 		contestOn = false;
 		contestList = standing();
-		currentContestPlace = contestList.FindIndex(c => c.index == 79);
+		currentContestPlace = bTeamCon ? teamStanding().IndexOf(19) : contestList.FindIndex(c => c.index == 79);
 		PlayerPrefs.SetInt("playerJumpsCons", PlayerPrefs.GetInt("playerJumpsCons", 0) + 1);
 		if (currentContestPlace == 79) {
 			PlayerPrefs.SetInt("playerJumpsConsWon", PlayerPrefs.GetInt("playerJumpsConsWon", 0) + 1);
 		}
-		if (isCup) {
+		if (bTeamCon) {
+			List<int> order = teamStanding();
+			for (int i = 0; i < order.Count; i++) {
+				teamsList.Find(t => t.index == order[19 - i]).totalPoints += placePoints[i];
+			}
+			teamsList = teamsList.OrderBy(t => t.totalPoints).ToList();
+			currentTeamPlace = teamsList.FindIndex(t => t.index == 19);
+		} else if (isCup) {
 			for (int i = 0; i < placePoints.Length; i++) {
 				contestList[79 - i].cupPoints += placePoints[i];
 			}
@@ -252,6 +290,12 @@ public class results : MonoBehaviour {
 			// After the last hill a continued world cup starts anew from its first.
 			PlayerPrefs.SetInt("wcHill", (currentWCHill + 1) % wcHillsList.Count);
 			PlayerPrefs.SetString("wcPoints", Helpers.ObjectToStr(contestList.OrderBy(c => c.index).Select(c => c.wcPoints).ToArray()));
+		} else if (isFly) {
+			for (int i = 0; i < placePoints.Length; i++) {
+				contestList[79 - i].flyPoints += placePoints[i];
+			}
+			contestList = contestList.OrderBy(c => c.flyPoints).ToList();
+			currentFlyPlace = contestList.FindIndex(c => c.index == 79);
 		}
 		contestFinalBox.SetActive(true);
 		if (ads._this) {
@@ -260,20 +304,31 @@ public class results : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Goes on from a cup or world cup contest: the next hill, or the final box after the last.
+	/// Goes on from a cup, world cup, flying or team world cup contest: the next hill, or the final
+	/// box after the last.
 	/// </summary>
 	public void nextHill () {
 		round = 0;
 		playerNumber = 0;
-		if (isCup && ++currentCupHill < cupHillsList.Count) {
+		if (bTeamCon) {
+			if (++currentTWCHill < twcHillsList.Count) {
+				Application.LoadLevel(twcHillsList[currentTWCHill].index);
+			} else {
+				teamFinalBox.SetActive(true);
+			}
+		} else if (isCup && ++currentCupHill < cupHillsList.Count) {
 			Application.LoadLevel(cupHillsList[currentCupHill].index);
 		} else if (isWC && ++currentWCHill < wcHillsList.Count) {
 			Application.LoadLevel(wcHillsList[currentWCHill].index);
+		} else if (isFly && ++currentFlyHill < flyHillsList.Count) {
+			Application.LoadLevel(flyHillsList[currentFlyHill].index);
 		} else if (isCup) {
 			cupFinalBox.SetActive(true);
 		} else if (isWC) {
 			PlayerPrefs.SetInt("wcHill", 0);
 			wcFinalBox.SetActive(true);
+		} else if (isFly) {
+			flyFinalBox.SetActive(true);
 		}
 	}
 
