@@ -13,7 +13,7 @@ public class MultiAndMenuTests : GameTest
 	{
 		GameServer.Server.gameLength = 25f;
 		for (int level = 1; level <= 55; level++) PlayerPrefs.SetFloat("hillRecord" + level, 999f);
-		results.recordJump = true;
+		results.recordJump = results.bTeamCon = true;
 		Menu();
 		Play.Press("MultiButton");
 		GameServer.Game game = GameServer.Server.current;

@@ -35,6 +35,7 @@ public class server : MonoBehaviour {
 		multiLeftTime = game.timeLeft;
 		player.tutorial = false;
 		results.recordJump = false;
+		results.bTeamCon = false;
 		bMultiGame = true;
 		Application.LoadLevel(game.level);
 	}
