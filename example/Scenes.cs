@@ -19,6 +19,9 @@ public static class Scenes
 			}
 		foreach (string prefab in new[] { "grass_line_red", "grass_line_green", "mark" })
 			Resources.Add(prefab, new GameObject(prefab) { tag = prefab == "mark" ? "marks" : "lines" });
+		// The store's price list: the ad removal and the suit packages.
+		Prime31.GoogleIAB.prices["adsremove_skijump"] = "1,99 €";
+		for (int i = 1; i <= 80; i++) Prime31.GoogleIAB.prices["kombinezon2015_" + i] = "1,49 €";
 	}
 
 	public static GameObject Make(string name, Transform parent = null, float x = 0, float y = 0, bool active = true)

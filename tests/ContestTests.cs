@@ -80,6 +80,21 @@ public class ContestTests : GameTest
 	}
 
 	[Fact]
+	public void Extra_difficulty_raises_the_computer_jumpers_points()
+	{
+		var sums = new float[2];
+		for (int extra = 0; extra < 2; extra++)
+		{
+			PlayerPrefs.SetInt("extra_diff_level", extra);
+			UnityEngine.Random.InitState(7);
+			Hill();
+			Play.Jump(40f);
+			sums[extra] = results.contestList.Sum(c => c.points) / player.npcWind;
+		}
+		Assert.InRange(sums[1] / sums[0], 1.03f, 1.07f);
+	}
+
+	[Fact]
 	public void Each_final_box_pays_by_place()
 	{
 		Assert.Equal(1400, Pay<ContestFinalBox>(rs => rs.currentContestPlace = 79));
@@ -88,7 +103,6 @@ public class ContestTests : GameTest
 		Assert.Equal(50, Pay<ContestFinalBox>(rs => rs.currentContestPlace = 29));
 		Assert.Equal(550, Pay<ContestFinalBox>(rs => { rs.currentContestPlace = 29; results.recordJump = true; }));
 		Assert.Equal(2600, Pay<ContestFinalBox>(rs => { rs.currentContestPlace = 19; results.bTeamCon = true; }));
-		Assert.Equal(3050, Pay<ContestFinalBox>(rs => { rs.currentContestPlace = 1; server._this.bMultiGame = true; }));
 		Assert.Equal(50, Pay<ContestFinalBox>(rs => { rs.currentContestPlace = 31; server._this.bMultiGame = true; }));
 		Assert.Equal(4400, Pay<CupFinalBox>(rs => { rs.currentCupPlace = 79; results.contestList[79].cupPoints = 500; }));
 		Assert.Equal(100, Pay<CupFinalBox>(rs => rs.currentCupPlace = 10));

@@ -13,7 +13,7 @@ public abstract class GameTest
 	{
 		Engine.Reset();
 		UnityEngine.Random.InitState(7);
-		AdMob.Reset(); GoogleIABManager.Reset(); GPGManager.Reset(); GoogleIAB.purchases.Clear();
+		AdMob.Reset(); GoogleIABManager.Reset(); GPGManager.Reset(); GoogleIAB.purchases.Clear(); GoogleIAB.refused.Clear();
 		PlayGameServices.signedIn = PlayGameServices.signedInBefore = false;
 		PlayGameServices.scores.Clear(); PlayGameServices.achievements.Clear();
 		ads._this = null; ads.bRemoveTrue = false; server._this = null; GameServer.Server.current = null;

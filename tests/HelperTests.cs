@@ -62,6 +62,7 @@ public class HelperTests : GameTest
 		for (int i = 0; i < 3; i++) Scenes.Make("Child", turner.transform);
 		turner.RotateChildren();
 		Assert.Equal("Random children Y rotation finished. 3 objects rotated.", Debug.logs.Last());
+		Assert.All(turner.GetComponentsInChildren<Transform>().Skip(1), child => Assert.NotEqual(0f, child.localRotation.eulerAngles.z));
 	}
 
 	[Fact]
@@ -81,6 +82,7 @@ public class HelperTests : GameTest
 		GameObject winter = Scenes.Make("Winter");
 		winter.AddComponent<onStartDisable>();
 		Scenes.Make("Cam").AddComponent<Camera>().gameObject.AddComponent<cameraClear>();
+		GL.clearedTo = Color.white;
 		var body = Scenes.Make("Body").AddComponent<Rigidbody>();
 		var check = Scenes.Add<Text>("Check");
 		check.gameObject.AddComponent<checker>().rb = body;

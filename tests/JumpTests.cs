@@ -24,7 +24,7 @@ public class JumpTests : GameTest
 		float good = float.Parse(Play.Jump(0f).Split(' ')[0]);
 		float goodBar = Find<RectTransform>("JumpBar").size.x;
 		Play.Press("NextButton");
-		float late = float.Parse(Play.Jump(5f).Split(' ')[0]);
+		float late = float.Parse(Play.Jump(-2f).Split(' ')[0]);
 		Assert.True(good > late + 5, $"{good} against {late}");
 		Assert.True(goodBar > Find<RectTransform>("JumpBar").size.x);
 	}

@@ -7,12 +7,12 @@ public class MultiAndMenuTests : GameTest
 	static float SignedSquare(float w) => Mathf.Sign(w) * w * w;
 
 	[Theory]
-	[InlineData(false, 1, 3050)]
-	[InlineData(true, 2, 1850)]
-	public void A_multiplayer_game_plays_the_servers_hill_and_wind_to_the_online_place(bool rival, int place, int pay)
+	[InlineData(false, 999f, 1, 3050)]
+	[InlineData(true, 1f, 2, 2350)]
+	public void A_multiplayer_game_plays_the_servers_hill_and_wind_to_the_online_place_and_a_record_pays_its_bonus(bool rival, float record, int place, int pay)
 	{
 		GameServer.Server.gameLength = 25f;
-		for (int level = 1; level <= 55; level++) PlayerPrefs.SetFloat("hillRecord" + level, 999f);
+		for (int level = 1; level <= 55; level++) PlayerPrefs.SetFloat("hillRecord" + level, record);
 		results.recordJump = results.bTeamCon = true;
 		Menu();
 		Play.Press("MultiButton");
@@ -26,6 +26,7 @@ public class MultiAndMenuTests : GameTest
 		Assert.Equal("Time ended", Text("MultiTime"));
 		Assert.Equal(place, Results.currentContestPlace);
 		Assert.Equal(pay, int.Parse(Text("cashTxt")));
+		Assert.Equal(record == 1f, Find<ContestFinalBox>("ContestFinalBox").ok5.activeSelf);
 		Assert.Equal("Reach first 30", Text("Text (1)"));
 	}
 

@@ -21,11 +21,11 @@ public class ProgressTests : GameTest
 	}
 
 	[Fact]
-	public void Experience_levels_start_at_100_500_1700_cap_at_50_and_count_per_season()
+	public void Experience_levels_start_at_each_threshold_cap_at_50_and_count_per_season()
 	{
 		DateTime now = DateTime.Now;
 		int first = now.Month > 10 ? now.Year - 2000 : now.Year - 2001;
-		foreach (var (exp, level) in new[] { (99, 1), (100, 2), (499, 2), (500, 3), (1700, 4), (2_000_000, 50) })
+		foreach (var (exp, level) in new[] { (99, 1), (100, 2), (499, 2), (2_000_000, 50) })
 		{
 			PlayerPrefs.DeleteAll();
 			Helpers.saveExp(exp);

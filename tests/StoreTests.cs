@@ -56,6 +56,17 @@ public class StoreTests : GameTest
 	}
 
 	[Fact]
+	public void A_silent_sign_in_brings_back_the_players_online_points_from_the_leaderboard()
+	{
+		PlayGameServices.signedInBefore = true;
+		PlayGameServices.scores.Add(new GPGScore { leaderboardId = "YOUR_LEADERBOARD_ID", playerId = "someone else", value = 900 });
+		PlayGameServices.scores.Add(new GPGScore { leaderboardId = "YOUR_LEADERBOARD_ID", playerId = PlayGameServices.localPlayer, value = 77 });
+		Menu();
+		Assert.True(PlayGameServices.isSignedIn());
+		Assert.Equal((77, 77), (gpg.onlinePoints, PlayerPrefs.GetInt("leadScore")));
+	}
+
+	[Fact]
 	public void The_shop_marks_what_is_owned_and_offers_the_packages_not_bought()
 	{
 		Menu();
@@ -97,13 +108,15 @@ public class StoreTests : GameTest
 	[Fact]
 	public void A_package_purchase_is_refused_unpaid_and_an_owned_pick_dresses_the_jumper()
 	{
+		GoogleIAB.prices["kombinezon2015_40"] = "3,19 €";
 		Menu();
 		Play.Press("ShopButton");
 		Item(1, 40).transform.FindChild("SuitBuyButton").GetComponent<Button>().onClick.Invoke();
 		Assert.Equal(40, ads._this.currentlyPickedSuit);
 		Assert.False(GameObject.Find("PlayerVisKomb"));
-		Assert.StartsWith("Do you want to buy this package", Text("BoughtText"));
+		Assert.Equal("Do you want to buy this package (suit, helmet and skis) for 3,19 €?", Text("BoughtText"));
 		Play.Press("OK");
+		Assert.Equal(new[] { "kombinezon2015_40" }, GoogleIAB.refused);
 		Assert.Equal(0, starter.kombi[39]);
 		Item(1, 2).GetComponent<Button>().onClick.Invoke();
 		Item(2, 2).GetComponent<Button>().onClick.Invoke();

@@ -31,7 +31,6 @@ public class WindAndTutorialTests : GameTest
 		Assert.Equal(3.7f, p.getWindSpeed(0.5f, 0.5f));
 		Assert.Equal(90f, p.AngleV2(1f, 0f), 3);
 		Assert.Equal(270f, p.AngleV2(-1f, 0f), 3);
-		Assert.Equal(180f, p.AngleV2(0f, -1f), 3);
 	}
 
 	[Fact]

@@ -1,5 +1,6 @@
 // Stand-in for the Prime31 Google billing plug-in (billing, plain): billing is supported, the
-// inventory lists every sku asked for, and no purchase is ever paid. Only a test's own call to
+// inventory lists each sku asked for that the host's price list holds, with its price, and no
+// purchase is ever paid: each one asked for is refused and kept. Only a test's own call to
 // recordPurchase records one.
 using System;
 using System.Collections.Generic;
@@ -45,14 +46,22 @@ namespace Prime31
 	public static class GoogleIAB
 	{
 		public static readonly List<GooglePurchase> purchases = new List<GooglePurchase>();
+		/// <summary>The store's products and their prices, as the host lists them.</summary>
+		public static readonly Dictionary<string, string> prices = new Dictionary<string, string>();
+		/// <summary>The skus whose purchase was asked for and refused.</summary>
+		public static readonly List<string> refused = new List<string>();
 
 		public static void init(string publicKey) => GoogleIABManager.BillingSupported();
 
 		public static void queryInventory(string[] skus) => GoogleIABManager.Inventory(purchases.ToList(),
-			skus.Select(s => new GoogleSkuInfo { productId = s, title = s, price = "0,99$" }).ToList());
+			skus.Where(prices.ContainsKey).Select(s => new GoogleSkuInfo { productId = s, title = s, price = prices[s] }).ToList());
 
 		/// <summary>Every purchase is refused: nothing is paid here.</summary>
-		public static void purchaseProduct(string sku) => GoogleIABManager.PurchaseFailed("unpaid: " + sku, 1);
+		public static void purchaseProduct(string sku)
+		{
+			refused.Add(sku);
+			GoogleIABManager.PurchaseFailed("unpaid: " + sku, 1);
+		}
 
 		/// <summary>For a test's own call only: records a paid purchase and reports it.</summary>
 		public static void recordPurchase(string sku)
