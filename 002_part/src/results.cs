@@ -259,15 +259,15 @@ public class results : MonoBehaviour {
 	void endContest () {
 		contestOn = false;
 		contestList = standing();
-		currentContestPlace = bTeamCon ? teamStanding().IndexOf(19) : contestList.FindIndex(c => c.index == 79);
+		List<int> teams = teamStanding();
+		currentContestPlace = bTeamCon ? teams.IndexOf(19) : contestList.FindIndex(c => c.index == 79);
 		PlayerPrefs.SetInt("playerJumpsCons", PlayerPrefs.GetInt("playerJumpsCons", 0) + 1);
 		if (currentContestPlace == 79) {
 			PlayerPrefs.SetInt("playerJumpsConsWon", PlayerPrefs.GetInt("playerJumpsConsWon", 0) + 1);
 		}
 		if (bTeamCon) {
-			List<int> order = teamStanding();
-			for (int i = 0; i < order.Count; i++) {
-				teamsList.Find(t => t.index == order[19 - i]).totalPoints += placePoints[i];
+			for (int i = 0; i < teams.Count; i++) {
+				teamsList.Find(t => t.index == teams[19 - i]).totalPoints += placePoints[i];
 			}
 			teamsList = teamsList.OrderBy(t => t.totalPoints).ToList();
 			currentTeamPlace = teamsList.FindIndex(t => t.index == 19);
