@@ -61,10 +61,10 @@ public class JumpTests : GameTest
 		Engine.Frame();
 		Assert.True(Jumper.playerSitting);
 		Engine.Run(1.2f);
-		Input.touches = new[] { new Touch(TouchPhase.Began, new Vector2(10, 700)) };
+		Input.touches = new[] { new Touch(TouchPhase.Began, new Vector2(10, 20)) };
 		Engine.Frame();
 		Assert.True(Jumper.playerSitting);
-		Play.Touch(TouchPhase.Began);
+		Input.touches = new[] { new Touch(TouchPhase.Began, new Vector2(10, 700)) };
 		Engine.Frame();
 		Assert.False(Jumper.playerSitting);
 	}

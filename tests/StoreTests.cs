@@ -67,6 +67,16 @@ public class StoreTests : GameTest
 	}
 
 	[Fact]
+	public void Signing_in_on_a_reloaded_menu_shows_its_boards()
+	{
+		Hill();
+		Find<game_ui_stuff>("Jumping Canvas").main();
+		Engine.Run(0.1f);
+		Find<gpg>("gpg").singIn();
+		Assert.True(Find<gpg>("gpg").leaderboardBtn.activeSelf);
+	}
+
+	[Fact]
 	public void The_shop_marks_what_is_owned_and_offers_the_packages_not_bought()
 	{
 		Menu();

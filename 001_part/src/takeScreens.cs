@@ -74,6 +74,10 @@ public class takeScreens : MonoBehaviour
 			
 			string fullpath = string.Format("{0}/" + names[i] + ".png", path);
 	        File.WriteAllBytes(fullpath, bytes);
+			RenderTexture.active = null;
+			Camera.main.targetTexture = null;
+			Destroy(rTexture);
+			Destroy(tex);
 	    
 			yield return null;	
 		}

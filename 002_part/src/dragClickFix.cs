@@ -16,8 +16,8 @@ public class dragClickFix : MonoBehaviour, IBeginDragHandler, IEndDragHandler {
 		Vector2 endPosition = data.position;
 		float distance = Vector2.Distance (startPosition, endPosition);
 		// A drag shorter than 0.2 s and under 50 px counts as a click, because the drag consumed
-		// the button's own click. The target object under the pointer at release must exist.
-		if (Time.time-startTime<0.2f && distance<50) {
+		// the button's own click. Nothing happens when no object is under the pointer at release.
+		if (Time.time-startTime<0.2f && distance<50 && (bool)data.pointerCurrentRaycast.gameObject) {
 			Button button = data.pointerCurrentRaycast.gameObject.GetComponent<Button> (); 
 			if ((bool)button) {
 				button.onClick.Invoke ();

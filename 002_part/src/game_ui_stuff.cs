@@ -279,6 +279,7 @@ public class game_ui_stuff : MonoBehaviour
 		for (int i = 0; i < size; i++) {
 			AndroidJavaObject jo = installedPackages.Call<AndroidJavaObject>("get",i);
 			string pkg= jo.Get<string>("packageName"); // the attribute 'packageName contains the package value. Same as in the java program by calling "jo.packageName"
+			jo.Dispose();
 			if (pkg.CompareTo(package) == 0) {
 				return true;	
 			}

@@ -15,11 +15,11 @@ public class gpg : MonoBehaviour
 	
 	void Start()
 	{
+		GPGManager.authenticationSucceededEvent += authSuccess;
+		GPGManager.loadScoresFailedEvent += loadScoresFailedEvent;
+		GPGManager.loadScoresSucceededEvent += loadScoresSucceededEvent;
 		if(firstTime)
 		{
-			GPGManager.authenticationSucceededEvent += authSuccess;
-			GPGManager.loadScoresFailedEvent += loadScoresFailedEvent;
-			GPGManager.loadScoresSucceededEvent += loadScoresSucceededEvent;
 			PlayGameServices.attemptSilentAuthentication();
 			firstTime = false;
 		}
@@ -37,6 +37,13 @@ public class gpg : MonoBehaviour
 				}
 			}
 		}
+	}
+
+	void OnDestroy()
+	{
+		GPGManager.authenticationSucceededEvent -= authSuccess;
+		GPGManager.loadScoresFailedEvent -= loadScoresFailedEvent;
+		GPGManager.loadScoresSucceededEvent -= loadScoresSucceededEvent;
 	}
 
 	public void singIn()

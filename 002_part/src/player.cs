@@ -174,7 +174,7 @@ void Start(){
 		npcWind = Mathf.Lerp(0.95f,1f,tempWindY + 0.5f);
 	}
 	bones = gameObject.GetComponentsInChildren<Rigidbody>();
-	pauseRect = new Rect(0f,Screen.height * 0.85f,Screen.height * 0.15f,Screen.height * 0.15f);
+	pauseRect = new Rect(0f,0f,Screen.height * 0.15f,Screen.height * 0.15f);
 }
     
 void Update(){

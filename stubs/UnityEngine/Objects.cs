@@ -41,7 +41,7 @@ namespace UnityEngine
 			if (o is GameObject go)
 			{
 				foreach (Transform child in go.transform) Destroy(child.gameObject);
-				foreach (Component c in go.components) c.destroyed = true;
+				foreach (Component c in go.components) { if (c is MonoBehaviour m && m.awoken) m.Send("OnDestroy"); c.destroyed = true; }
 				go.transform.parent?.children.Remove(go.transform);
 				Engine.objects.Remove(go);
 			}

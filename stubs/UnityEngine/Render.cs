@@ -152,6 +152,7 @@ namespace UnityEngine
 		});
 
 		public T Get<T>(string field) => (T)value;
+		public void Dispose() { }
 	}
 
 	public class AndroidJavaClass : AndroidJavaObject
