@@ -142,7 +142,7 @@ public class Helpers : MonoBehaviour
 					Mathf.CeilToInt(Mathf.Sqrt(exp / 100f - 1f) / 2f + 1);
 			
 			int nextLvlAt = 
-				(int)Mathf.CeilToInt(100 * (1 + 4 * (Mathf.Pow(playerLvl - 1, 2))));
+				Mathf.CeilToInt(100 * (1 + 4 * (Mathf.Pow(playerLvl - 1, 2))));
 			
 			// Exactly at a threshold the formula gives the lower level: 500 yields level 2 and
 			// threshold 500, bumped to 3.
@@ -179,7 +179,7 @@ public class Helpers : MonoBehaviour
 				Mathf.CeilToInt(Mathf.Sqrt(curExp / 100f - 1f) / 2f + 1);
 		
 		int nextLvlAt = 
-			(int)Mathf.CeilToInt(100 * (1 + 4 * (Mathf.Pow(playerLvl - 1, 2))));
+			Mathf.CeilToInt(100 * (1 + 4 * (Mathf.Pow(playerLvl - 1, 2))));
 		
 		if (curExp == nextLvlAt)
 			playerLvl += 1;

@@ -17,9 +17,9 @@ public class dragClickFix : MonoBehaviour, IBeginDragHandler, IEndDragHandler {
 		float distance = Vector2.Distance (startPosition, endPosition);
 		// A drag shorter than 0.2 s and under 50 px counts as a click, because the drag consumed
 		// the button's own click. Nothing happens when no object is under the pointer at release.
-		if (Time.time-startTime<0.2f && distance<50 && (bool)data.pointerCurrentRaycast.gameObject) {
+		if (Time.time-startTime<0.2f && distance<50 && data.pointerCurrentRaycast.gameObject) {
 			Button button = data.pointerCurrentRaycast.gameObject.GetComponent<Button> (); 
-			if ((bool)button) {
+			if (button) {
 				button.onClick.Invoke ();
 			}
 		}

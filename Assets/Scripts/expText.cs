@@ -29,13 +29,13 @@ public class expText : MonoBehaviour {
 			int lv_poz = 0;
 	
 			if(lv != 1)
-				lv_poz = (int)Mathf.Ceil((float)(100*(1+4*Mathf.Pow(lv-2,2))));
+				lv_poz = (int)Mathf.Ceil(100*(1+4*Mathf.Pow(lv-2,2)));
 	
 			//LV END
-			int lv_kon = (int)Mathf.Ceil((float)(100*(1+4*Mathf.Pow(lv-1,2))));
+			int lv_kon = (int)Mathf.Ceil(100*(1+4*Mathf.Pow(lv-1,2)));
 
 			//PROGRESS
-			float lv_proc = (float)(exp-lv_poz)/(lv_kon-lv_poz);
+			float lv_proc = (exp-lv_poz)/(lv_kon-lv_poz);
 			if(lv_proc == 1 && lv < 50)
 			{
 				lv ++;
@@ -44,12 +44,12 @@ public class expText : MonoBehaviour {
 				lv_poz = 0;
 								
 				if(lv != 1)
-					lv_poz = (int)Mathf.Ceil((float)(100*(1+4*Mathf.Pow(lv-2,2))));
+					lv_poz = (int)Mathf.Ceil(100*(1+4*Mathf.Pow(lv-2,2)));
 
 				//LV END
-				lv_kon = (int)Mathf.Ceil((float)(100*(1+4*Mathf.Pow(lv-1,2))));
+				lv_kon = (int)Mathf.Ceil(100*(1+4*Mathf.Pow(lv-1,2)));
 				
-				lv_proc = (float)(exp-lv_poz)/(lv_kon-lv_poz);
+				lv_proc = (exp-lv_poz)/(lv_kon-lv_poz);
 			}
 			
 			if(lv_proc < 0.05f)

@@ -858,8 +858,8 @@ public void changeVis(int kask,int komb,int narty,int place = 1){
 	Texture2D kse1 = Resources.Load("Textures/kask"+(kask<10?"0":"")+kask.ToString()) as Texture2D;
 	// Skis sit 8 per texture page, with each entry offset by 0.125. narty 3 gives page 1 and
 	// offset 0.25.
-	int page = Mathf.CeilToInt((float)narty/8f);
-	Vector2 offset = new Vector2((float)((narty-1)*0.125f),0f);
+	int page = Mathf.CeilToInt(narty/8f);
+	Vector2 offset = new Vector2((narty-1)*0.125f,0f);
 	Texture2D kse3 = Resources.Load("Textures/nart"+(page<10?"0":"")+page.ToString()) as Texture2D;
 	
 	cialo.materials[1].SetTexture("_MainTex",kse);//koszulka
