@@ -37,8 +37,7 @@ public class Helpers : MonoBehaviour
 			BinaryFormatter _bf = new BinaryFormatter();
 			try {
 				MemoryStream _ms = new MemoryStream( Convert.FromBase64String(_data) );
-				T _recoveredSave = _bf.Deserialize(_ms) as T;
-				return _recoveredSave;
+				return _bf.Deserialize(_ms) as T;
 			}
 			catch (Exception)
 			{

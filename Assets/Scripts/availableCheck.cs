@@ -46,7 +46,7 @@ public class availableCheck : MonoBehaviour {
 			 int a = ads._this.userBoughtInfo.FindIndex(x => x.index == index);
 			 if (a!=-1) {
 				// The button label is reset here each time the button is enabled.
-				transform.FindChild ("SuitBuyButton").transform.FindChild ("Text").GetComponent<Text> ().text = "BUY";
+				transform.FindChild ("SuitBuyButton").FindChild ("Text").GetComponent<Text> ().text = "BUY";
 				if (ads._this.userBoughtInfo [a].bought) {
 					transform.FindChild ("SuitBuyButton").gameObject.SetActive (false);
 				} else {

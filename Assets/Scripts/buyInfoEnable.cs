@@ -10,13 +10,13 @@ public class buyInfoEnable : MonoBehaviour {
 		// Hides the first preview found, checked in the order suit, helmet, skis. If none is
 		// found, the field keeps its old value, which may be null.
 		if (GameObject.Find ("PlayerVisKomb")) {
-			activeBox = GameObject.Find ("PlayerVisKomb").gameObject;
+			activeBox = GameObject.Find ("PlayerVisKomb");
 		} 
 		else if(GameObject.Find ("PlayerVisKask")) {
-			activeBox = GameObject.Find ("PlayerVisKask").gameObject;
+			activeBox = GameObject.Find ("PlayerVisKask");
 		}
 		else if(GameObject.Find ("PlayerVisNarty")) {
-			activeBox = GameObject.Find ("PlayerVisNarty").gameObject;
+			activeBox = GameObject.Find ("PlayerVisNarty");
 		}
 		activeBox.SetActive (false);
 	

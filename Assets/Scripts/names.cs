@@ -41,12 +41,10 @@ public class names : MonoBehaviour {
 	void OnEnable(){
 		if (!team) {
 			int pos = results.contestList.FindIndex (x => x.index == index);
-			string txtt = results.contestList[pos].name;
-			nameTxt.text = txtt;
+			nameTxt.text = results.contestList[pos].name;
 		} else {
 			int pos = results.teamsList.FindIndex (x => x.index == index);
-			string txtt = results.teamsList[pos].name;
-			nameTxt.text = txtt;
+			nameTxt.text = results.teamsList[pos].name;
 		} 
 	}
 	

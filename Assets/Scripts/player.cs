@@ -197,7 +197,7 @@ void Update(){
 			if (tutorial){
 				if (transform.position.x > jumpEnd.position.x - 30f){
 					if (tutBox && !tutBox.activeSelf){
-						tutTxt.GetComponent<Text>().text = "Tap with 2 fingers at the same time to jump";
+						tutTxt.text = "Tap with 2 fingers at the same time to jump";
 						tutBox.SetActive(true);
 						Gestures._this.type = 2;
 					}
@@ -301,7 +301,7 @@ void Update(){
 					if (Physics.Raycast(skisEnd.position, -Vector3.up, out hit, 1000f)){
 						if(hit.transform.tag == "bula" && hit.distance < 8f && delay > 3f){
 							if (tutBox && Gestures._this.type != 4){
-								tutTxt.GetComponent<Text>().text = "Tap with 2 fingers at the same time to land";
+								tutTxt.text = "Tap with 2 fingers at the same time to land";
 								tutSDown.SetActive(false);
 								tutSUp.SetActive(false);
 								tutBG.SetActive(true);
@@ -472,8 +472,6 @@ void FixedUpdate(){
 		if (rg.angularVelocity.magnitude > 0.001f){
 			rg.angularVelocity = rg.angularVelocity * 0.1f;
 		}
-		Quaternion temp;
-		Vector3 tempV;
 		// Tilt is kept between 290 and 359 degrees. Angles under 20 are treated as having wrapped
 		// past 360 and are pinned to 359.
 		if(transform.rotation.eulerAngles.z > 359f || transform.rotation.eulerAngles.z < 20f){
@@ -486,9 +484,7 @@ void FixedUpdate(){
 		if(delay < 0.5f){
 			transform.rotation = Quaternion.Euler(0f,0f,Mathf.Lerp(transform.rotation.eulerAngles.z,windWave,10f*Time.fixedDeltaTime));
 		} else if(!testing) {
-			tempV = new Vector3(0f, 0f, (resist * windSense + touchDeltaY));
-			temp = Quaternion.Euler(tempV * Time.fixedDeltaTime);
-			rg.MoveRotation(rg.rotation * temp);
+			rg.MoveRotation(rg.rotation * Quaternion.Euler(new Vector3(0f, 0f, resist * windSense + touchDeltaY) * Time.fixedDeltaTime));
 		}
 		
 		float dif = Mathf.Abs(transform.rotation.eulerAngles.z - windWave);
@@ -747,7 +743,6 @@ public void rag()
     Rigidbody hummus = this.GetComponent<Rigidbody>();
 	Vector3 speed = hummus.velocity;
     hummus.freezeRotation = true;
-    hips = hips.gameObject;
 
     Rigidbody phys = hips.AddComponent<Rigidbody>();
     phys.mass = 13.125f;
@@ -759,13 +754,10 @@ public void rag()
     joint.highTwistLimit = six;
     joint.swing1Limit = seven;
     joint.swing2Limit = seven;
-    spine = spine.gameObject;
     spine.GetComponent<BoxCollider>().enabled = true;
     //head
-    head = head.gameObject;
     head.GetComponent<SphereCollider>().enabled = true;
 
-    lArm = lArm.gameObject;
     Rigidbody lArm_rgd = lArm.AddComponent<Rigidbody>();
     lArm_rgd.mass = 1.25f;
     lArm_rgd.velocity = speed * Random.Range(0.5f, 1.5f);
@@ -779,10 +771,8 @@ public void rag()
     joint.swing2Limit = five;
 	joint.twistLimitSpring = arm;
 	joint.enableCollision = true;
-    lForearm = lForearm.gameObject;
     lForearm.GetComponent<CapsuleCollider>().enabled = true;
 
-    rArm = rArm.gameObject;
     Rigidbody rArm_rgd = rArm.AddComponent<Rigidbody>();
     rArm_rgd.mass = 1.25f;
     rArm_rgd.velocity = speed * Random.Range(0.5f, 1.5f);
@@ -796,10 +786,8 @@ public void rag()
     joint.swing2Limit = five;
 	joint.twistLimitSpring = arm;
 	joint.enableCollision = true;
-    rForearm = rForearm.gameObject;
     rForearm.GetComponent<CapsuleCollider>().enabled = true;
 
-    lThigh = lThigh.gameObject;
     Rigidbody lThigh_rgd = lThigh.AddComponent<Rigidbody>();
     lThigh_rgd.mass = 3.875f; //thighs
 	lThigh_rgd.velocity = speed * Random.Range(0.5f, 1.5f);
@@ -811,10 +799,8 @@ public void rag()
     joint.twistLimitSpring = spr;
     joint.swing1Limit = two;
     joint.swing2Limit = two;
-    lShin = lShin.gameObject;
     lShin.GetComponent<CapsuleCollider>().enabled = true;
 
-    rThigh = rThigh.gameObject;
     Rigidbody rThigh_rgd = rThigh.AddComponent<Rigidbody>();
     rThigh_rgd.mass = 3.875f; //thighs
 	rThigh_rgd.velocity = speed * Random.Range(0.5f, 1.5f);
@@ -826,7 +812,6 @@ public void rag()
     joint.twistLimitSpring = spr;
     joint.swing1Limit = two;
     joint.swing2Limit = two;
-    rShin = rShin.gameObject;
     rShin.GetComponent<CapsuleCollider>().enabled = true;
 	
     // The skis are unparented so they fly off as separate bodies.
