@@ -109,13 +109,13 @@ public class Helpers : MonoBehaviour
 	public static int loadExp()
 	{
 		int exp = 0;
-		int time = DateTime.Now.Year;
-		int timeM = DateTime.Now.Month;
+		int year = DateTime.Now.Year;
+		int month = DateTime.Now.Month;
 		string timeCode = string.Empty;
-		if (timeM > 10)
-			timeCode = (time - 2000) + string.Empty + (time - 1999);
+		if (month > 10)
+			timeCode = (year - 2000) + string.Empty + (year - 1999);
 		else
-			timeCode = (time - 2001) + string.Empty + (time - 2000);
+			timeCode = (year - 2001) + string.Empty + (year - 2000);
 		
 		if (PlayerPrefs.HasKey ("playerExperienceHash" + timeCode))
 		{
@@ -162,13 +162,13 @@ public class Helpers : MonoBehaviour
 	
 	public static void saveExp(int exp)
 	{
-		int time = DateTime.Now.Year;
-		int timeM = DateTime.Now.Month;
+		int year = DateTime.Now.Year;
+		int month = DateTime.Now.Month;
 		string timeCode = string.Empty;
-		if (timeM > 10)
-			timeCode = (time - 2000) + string.Empty + (time - 1999);
+		if (month > 10)
+			timeCode = (year - 2000) + string.Empty + (year - 1999);
 		else
-			timeCode = (time - 2001) + string.Empty + (time - 2000);
+			timeCode = (year - 2001) + string.Empty + (year - 2000);
 		
 		// Same level math as loadExp, capped at 50.
 		int curExp = loadExp() + exp;

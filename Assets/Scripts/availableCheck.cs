@@ -43,11 +43,11 @@ public class availableCheck : MonoBehaviour {
 		// bought, the button always hides. Otherwise it hides only when the matching list already
 		// marks the item as owned.
 		if (index>30) {
-			 int a = ads._this.userBoughtInfo.FindIndex(x => x.index == index);
-			 if (a!=-1) {
+			 int infoIndex = ads._this.userBoughtInfo.FindIndex(x => x.index == index);
+			 if (infoIndex!=-1) {
 				// The button label is reset here each time the button is enabled.
 				transform.FindChild ("SuitBuyButton").FindChild ("Text").GetComponent<Text> ().text = "BUY";
-				if (ads._this.userBoughtInfo [a].bought) {
+				if (ads._this.userBoughtInfo [infoIndex].bought) {
 					transform.FindChild ("SuitBuyButton").gameObject.SetActive (false);
 				} else {
 					if (starter.kombi [index - 1] == 1 && type == 1) {

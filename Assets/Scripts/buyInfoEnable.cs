@@ -22,9 +22,9 @@ public class buyInfoEnable : MonoBehaviour {
 	
 		// Shows the listed price of the picked suit when one exists. Otherwise it falls back to a
 		// fixed default price text.
-		int a = ads._this.userBoughtInfo.FindIndex(x => x.index == ads._this.currentlyPickedSuit);
-		if (a >= 0) {
-			transform.FindChild ("Image/BoughtText").GetComponent<Text> ().text = "Do you want to buy this package (suit, helmet and skis) for " + ads._this.userBoughtInfo [a].price + "?";
+		int infoIndex = ads._this.userBoughtInfo.FindIndex(x => x.index == ads._this.currentlyPickedSuit);
+		if (infoIndex >= 0) {
+			transform.FindChild ("Image/BoughtText").GetComponent<Text> ().text = "Do you want to buy this package (suit, helmet and skis) for " + ads._this.userBoughtInfo [infoIndex].price + "?";
 		} 
 		else {
 			transform.FindChild ("Image/BoughtText").GetComponent<Text> ().text = "Do you want to buy this package (suit, helmet and skis) for 0,99$?";

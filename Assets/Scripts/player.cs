@@ -71,9 +71,9 @@ public Component[] bones;
 public bool isDead = false;
 private GameObject hips,spine,head,lArm,lForearm,rArm,rForearm,lThigh,lShin,rThigh,rShin;
 private Transform skiOne, skiTwo;
-private SoftJointLimit zero,one,two,three,four,five,six,seven;
+private SoftJointLimit limit0,limitMinus30,limit30,limitMinus90,limit15,limit70,limit180,limitMinus180;
 private Vector3 zVec = new Vector3(0f,0f,1f);
-private SoftJointLimitSpring spr,arm;
+private SoftJointLimitSpring thighSpring,armSpring;
 
 //tutorial
 public static bool bPaused = false;
@@ -105,10 +105,10 @@ void Awake(){
 	rg = GetComponent<Rigidbody>();
 	rs = GameObject.Find("Jumping Canvas").GetComponent<results>();
 	canvasStuff = GameObject.Find("Jumping Canvas").GetComponent<game_ui_stuff>();
-	Transform ss = GameObject.Find("Start").transform;
+	Transform start = GameObject.Find("Start").transform;
 	// The start pose is a fixed offset from the "Start" marker, tilted -40 degrees down the
 	// run-in.
-	transform.position = ss.position + new Vector3(0.7f,-0.58f,0f);
+	transform.position = start.position + new Vector3(0.7f,-0.58f,0f);
     transform.rotation = Quaternion.Euler(0f, 0f, -40f);
     GameObject.Find("Shadow").transform.position = transform.position + new Vector3(0f, 3f, 0f);
     GameObject.Find("Shadow").GetComponent<DynamicShadowProjector.DrawTargetObject>().ResetPosition();
@@ -127,13 +127,13 @@ void Awake(){
 	rThigh = transform.FindChild("Ski Jumper Anim/rig/root/ORG-hips/ORG-thigh.R").gameObject;
 	rShin = transform.FindChild("Ski Jumper Anim/rig/root/ORG-hips/ORG-thigh.R/ORG-shin.R").gameObject;
 
-	one.limit = -30f; two.limit = 30f;
-	three.limit = -90f; four.limit = 15f;
-	five.limit = 70f;
-	six.limit = 180f;
-	seven.limit = -180f;
-	spr.spring = 1000f; spr.damper = 20f;
-	arm.damper = 30f;
+	limitMinus30.limit = -30f; limit30.limit = 30f;
+	limitMinus90.limit = -90f; limit15.limit = 15f;
+	limit70.limit = 70f;
+	limit180.limit = 180f;
+	limitMinus180.limit = -180f;
+	thighSpring.spring = 1000f; thighSpring.damper = 20f;
+	armSpring.damper = 30f;
 	
 	skiOne = transform.FindChild("Ski Jumper Anim/rig/root/ORG-hips/ORG-thigh.L/ORG-shin.L/ORG-foot.L/ORG-toe.L/ski.L");
 	skiTwo = transform.FindChild("Ski Jumper Anim/rig/root/ORG-hips/ORG-thigh.R/ORG-shin.R/ORG-foot.R/ORG-toe.R/ski.R");
@@ -337,16 +337,16 @@ void Update(){
 				anim.animatePhysics = true;
 				flyEnded = true;
 				RaycastHit hit;
-				bool hitPulad = false;
+				bool cleanLanding = false;
 				if (Physics.Raycast(skisEnd.position, -Vector3.up, out hit, 1000f)){
 					// More than 1.5 of clearance above the tagged landing slope gives the clean
 					// "land" animation. Less than that gives "landb" with landingType 1, which
 					// lowers experience.
 					if(hit.transform.tag == "bula" && hit.distance > 1.5f){
-						hitPulad = true;
+						cleanLanding = true;
 					}
 				}
-				if(hitPulad){
+				if(cleanLanding){
 					anim.SetTrigger("land");
 				} else {
 					anim.SetTrigger("landb");
@@ -740,20 +740,20 @@ public static void wind(){
 /// </summary>
 public void rag()
 {
-    Rigidbody hummus = this.GetComponent<Rigidbody>();
-	Vector3 speed = hummus.velocity;
-    hummus.freezeRotation = true;
+    Rigidbody body = this.GetComponent<Rigidbody>();
+	Vector3 speed = body.velocity;
+    body.freezeRotation = true;
 
-    Rigidbody phys = hips.AddComponent<Rigidbody>();
-    phys.mass = 13.125f;
-	phys.velocity = speed;
+    Rigidbody hipsBody = hips.AddComponent<Rigidbody>();
+    hipsBody.mass = 13.125f;
+	hipsBody.velocity = speed;
     hips.GetComponent<BoxCollider>().enabled = true;
     CharacterJoint joint = hips.AddComponent<CharacterJoint>();
-    joint.connectedBody = hummus;
-    joint.lowTwistLimit = seven;
-    joint.highTwistLimit = six;
-    joint.swing1Limit = seven;
-    joint.swing2Limit = seven;
+    joint.connectedBody = body;
+    joint.lowTwistLimit = limitMinus180;
+    joint.highTwistLimit = limit180;
+    joint.swing1Limit = limitMinus180;
+    joint.swing2Limit = limitMinus180;
     spine.GetComponent<BoxCollider>().enabled = true;
     //head
     head.GetComponent<SphereCollider>().enabled = true;
@@ -763,13 +763,13 @@ public void rag()
     lArm_rgd.velocity = speed * Random.Range(0.5f, 1.5f);
     lArm.GetComponent<CapsuleCollider>().enabled = true;
     joint = lArm.AddComponent<CharacterJoint>();
-	joint.connectedBody = phys;
+	joint.connectedBody = hipsBody;
 	joint.axis = zVec;
-    joint.lowTwistLimit = zero;
-    joint.highTwistLimit = five;
-    joint.swing1Limit = one;
-    joint.swing2Limit = five;
-	joint.twistLimitSpring = arm;
+    joint.lowTwistLimit = limit0;
+    joint.highTwistLimit = limit70;
+    joint.swing1Limit = limitMinus30;
+    joint.swing2Limit = limit70;
+	joint.twistLimitSpring = armSpring;
 	joint.enableCollision = true;
     lForearm.GetComponent<CapsuleCollider>().enabled = true;
 
@@ -778,13 +778,13 @@ public void rag()
     rArm_rgd.velocity = speed * Random.Range(0.5f, 1.5f);
     rArm.GetComponent<CapsuleCollider>().enabled = true;
     joint = rArm.AddComponent<CharacterJoint>();
-	joint.connectedBody = phys;
+	joint.connectedBody = hipsBody;
 	joint.axis = -zVec;
-    joint.lowTwistLimit = zero;
-    joint.highTwistLimit = five;
-    joint.swing1Limit = one;
-    joint.swing2Limit = five;
-	joint.twistLimitSpring = arm;
+    joint.lowTwistLimit = limit0;
+    joint.highTwistLimit = limit70;
+    joint.swing1Limit = limitMinus30;
+    joint.swing2Limit = limit70;
+	joint.twistLimitSpring = armSpring;
 	joint.enableCollision = true;
     rForearm.GetComponent<CapsuleCollider>().enabled = true;
 
@@ -793,12 +793,12 @@ public void rag()
 	lThigh_rgd.velocity = speed * Random.Range(0.5f, 1.5f);
     lThigh.GetComponent<CapsuleCollider>().enabled = true;
     joint = lThigh.AddComponent<CharacterJoint>();
-    joint.connectedBody = phys;
-    joint.lowTwistLimit = three;
-    joint.highTwistLimit = five;
-    joint.twistLimitSpring = spr;
-    joint.swing1Limit = two;
-    joint.swing2Limit = two;
+    joint.connectedBody = hipsBody;
+    joint.lowTwistLimit = limitMinus90;
+    joint.highTwistLimit = limit70;
+    joint.twistLimitSpring = thighSpring;
+    joint.swing1Limit = limit30;
+    joint.swing2Limit = limit30;
     lShin.GetComponent<CapsuleCollider>().enabled = true;
 
     Rigidbody rThigh_rgd = rThigh.AddComponent<Rigidbody>();
@@ -806,12 +806,12 @@ public void rag()
 	rThigh_rgd.velocity = speed * Random.Range(0.5f, 1.5f);
     rThigh.GetComponent<CapsuleCollider>().enabled = true;
     joint = rThigh.AddComponent<CharacterJoint>();
-    joint.connectedBody = phys;
-    joint.lowTwistLimit = three;
-    joint.highTwistLimit = five;
-    joint.twistLimitSpring = spr;
-    joint.swing1Limit = two;
-    joint.swing2Limit = two;
+    joint.connectedBody = hipsBody;
+    joint.lowTwistLimit = limitMinus90;
+    joint.highTwistLimit = limit70;
+    joint.twistLimitSpring = thighSpring;
+    joint.swing1Limit = limit30;
+    joint.swing2Limit = limit30;
     rShin.GetComponent<CapsuleCollider>().enabled = true;
 	
     // The skis are unparented so they fly off as separate bodies.
@@ -833,25 +833,25 @@ public void changeVis(int kask,int komb,int narty,int place = 1){
 	Renderer skiLR = GameObject.Find("Left Ski").GetComponent<Renderer>();
 	Renderer skiRR = GameObject.Find("Right Ski").GetComponent<Renderer>();
 	
-	Texture2D kse = Resources.Load("Textures/komb"+(komb<10?"0":"")+komb.ToString()) as Texture2D;
-	Texture2D kse2;
+	Texture2D kombTex = Resources.Load("Textures/komb"+(komb<10?"0":"")+komb.ToString()) as Texture2D;
+	Texture2D koszTex;
 	if(komb>20){
-		kse2 = Resources.Load("Textures/kosz"+komb) as Texture2D;
+		koszTex = Resources.Load("Textures/kosz"+komb) as Texture2D;
 	} else {
-		kse2 = Resources.Load("Textures/kosz"+place) as Texture2D;
+		koszTex = Resources.Load("Textures/kosz"+place) as Texture2D;
 	}
-	Texture2D kse1 = Resources.Load("Textures/kask"+(kask<10?"0":"")+kask.ToString()) as Texture2D;
+	Texture2D kaskTex = Resources.Load("Textures/kask"+(kask<10?"0":"")+kask.ToString()) as Texture2D;
 	// Skis sit 8 per texture page, with each entry offset by 0.125. narty 3 gives page 1 and
 	// offset 0.25.
 	int page = Mathf.CeilToInt(narty/8f);
 	Vector2 offset = new Vector2((narty-1)*0.125f,0f);
-	Texture2D kse3 = Resources.Load("Textures/nart"+(page<10?"0":"")+page.ToString()) as Texture2D;
+	Texture2D nartTex = Resources.Load("Textures/nart"+(page<10?"0":"")+page.ToString()) as Texture2D;
 	
-	cialo.materials[1].SetTexture("_MainTex",kse);//koszulka
-	cialo.materials[0].SetTexture("_MainTex",kse2);//spodenki
-	kaskR.materials[0].SetTexture("_MainTex",kse1);
-	skiLR.materials[0].SetTexture("_MainTex",kse3);
-	skiRR.materials[0].SetTexture("_MainTex",kse3);
+	cialo.materials[1].SetTexture("_MainTex",kombTex);//koszulka
+	cialo.materials[0].SetTexture("_MainTex",koszTex);//spodenki
+	kaskR.materials[0].SetTexture("_MainTex",kaskTex);
+	skiLR.materials[0].SetTexture("_MainTex",nartTex);
+	skiRR.materials[0].SetTexture("_MainTex",nartTex);
 	skiLR.materials[0].SetTextureOffset("_MainTex",offset);
 	skiRR.materials[0].SetTextureOffset("_MainTex",offset);
 }
