@@ -365,7 +365,7 @@ public List<boughtInfo> userBoughtInfo = new List<boughtInfo>();
 			"B:Produkt:" + gp.productId + "\n";
 	}
 	
-	void purchaseERROR(string error, int x)
+	void purchaseERROR(string error, int code)
 	{
 		
 	}

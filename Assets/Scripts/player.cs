@@ -371,7 +371,7 @@ void Update(){
 	arrTrans.rotation = Quaternion.Euler(0f, 0f, 360f - windAngle);
     windSpeedText.text = windSpeed.ToString("F2") + "m/s";
 }
-public System.Collections.IEnumerator zjazd(){
+public IEnumerator zjazd(){
 	// Waits 1.4 s for the start animation before physics is enabled, then 0.2 s before the start
 	// sounds, then 1 s before hiding the banner.
 	float fireTime=Time.time + 1.4f;
@@ -395,7 +395,7 @@ public System.Collections.IEnumerator zjazd(){
 /// <summary>
 /// Landing slowdown. Drag stays low for 2.5 s, then the slowing animation is chosen by distance.
 /// </summary>
-public System.Collections.IEnumerator polad(){//zwalnia i kończymy punktację
+public IEnumerator polad(){//zwalnia i kończymy punktację
 	float fireTime=Time.time + 2.5f;
 	rg.drag = 0.05f;
 	while(fireTime > Time.time){
@@ -420,7 +420,7 @@ public System.Collections.IEnumerator polad(){//zwalnia i kończymy punktację
 	rg.drag = 0.5f;
 }
 
-public System.Collections.IEnumerator lot(){//czas lotu
+public IEnumerator lot(){//czas lotu
 	float fireTime=Time.time + 1.2f;
 	while(fireTime > Time.time){
 		yield return null;
