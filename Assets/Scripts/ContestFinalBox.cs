@@ -93,7 +93,7 @@ public class ContestFinalBox : MonoBehaviour
 			int onGSPts = 0;
 			// Online places count from 1 as best; the range check keeps the index inside
 			// onlinePts.
-			if (yourPlace <= 30 && yourPlace > 0) onGSPts = onlinePts[yourPlace - 1];
+			if (yourPlace <= onlinePts.Length && yourPlace > 0) onGSPts = onlinePts[yourPlace - 1];
 			
 			// Relabel the info rows to match the online thresholds below.
 			transform.FindChild("Info Box/Image/Text (1)").GetComponent<Text>().text = "Reach first 30";
